@@ -1,0 +1,13 @@
+using UmcProvider;
+
+namespace QuaroLix.SmartPhone.Controls
+{
+    public interface IUmcImageButton : IControl
+    {
+        /// <summary>
+        /// Images are given as strings for the normal and pressed states.
+        /// </summary>
+        string ImageDefault { get; }
+        string ImagePressed { get; }
+    }
+}
