@@ -14,7 +14,8 @@ namespace Examples
             {
                 case "ReflectionUtil": ReflectionUtilExample.Run(); break;
                 case "RichForm": RichFormExample.Run(); break;
-                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm"); break;
+                case "AspHost": AspHostExample.Run(args); break;
+                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm|AspHost PORT FOLDER"); break;
             }
         }
     }

@@ -53,7 +53,7 @@ namespace Ralnero.Web.Host.Linux {
         /// </summary>
         public void Start() {
             if (server != null) {
-                server.Start(true);
+                server.Start(true, 500);
                 // Logs the server's own port together with the process working directory.
                 Log.WriteInfo("Http server started, port={0}, dir={1}",
                                     server.Port, Directory.GetCurrentDirectory());
