@@ -138,7 +138,7 @@ namespace Tests
                 catch (SocketException) { return; }
                 Thread.Sleep(100);
             }
-            Assert.True(false, "port " + port + " is still taken");
+            Assert.Fail("port " + port + " is still taken");
         }
     }
 }

@@ -1,6 +1,11 @@
 using System;
+using System.Configuration;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Services;
+using MySql.Data.MySqlClient;
 using Ralnero.Core;
 
 namespace Ralnero.Web.Services
@@ -22,9 +27,24 @@ namespace Ralnero.Web.Services
         [WebMethod]
         public MySqlRunningState GetMySqlState()
         {
-            // Always reports NotInstalled whatever the host's real state; callers cannot see
-            // Running, Stopped or Hang through this method.
-            return MySqlRunningState.NotInstalled;
+            // The state of the server that Web.config's connection string "MySql" names: Stopped
+            // where nothing takes the TCP connection, Hang where the server takes it but does not
+            // answer within the connection's timeout.
+            ConnectionStringSettings settings = WebConfigurationManager.ConnectionStrings["MySql"];
+            if (settings == null)
+            {
+                return MySqlRunningState.NotInstalled;
+            }
+            MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(settings.ConnectionString);
+            try
+            {
+                new TcpClient(builder.Server, (int)builder.Port).Close();
+            }
+            catch (SocketException)
+            {
+                return MySqlRunningState.Stopped;
+            }
+            return GetServerVersion() != null ? MySqlRunningState.Running : MySqlRunningState.Hang;
         }
 
         [WebMethod]
@@ -51,9 +71,37 @@ namespace Ralnero.Web.Services
         [WebMethod]
         public Version GetVersion()
         {
-            // Returns null, so SOAP clients receive an empty result and must handle a missing
-            // version.
-            return null;
+            // The leading numbers of the server's version string, such as 10.11.6 for
+            // "10.11.6-MariaDB-0+deb12u1"; null where the server cannot be reached.
+            string version = GetServerVersion();
+            Match match = Regex.Match(version ?? "", @"^\d+(\.\d+)+");
+            return match.Success ? new Version(match.Value) : null;
+        }
+
+        /// <summary>
+        /// Asks the server that Web.config names for its version string (MariaDB's handshake puts
+        /// "5.5.5-" before it), or returns null where none is named or the connection does not open.
+        /// </summary>
+        static string GetServerVersion()
+        {
+            ConnectionStringSettings settings = WebConfigurationManager.ConnectionStrings["MySql"];
+            if (settings == null)
+            {
+                return null;
+            }
+            try
+            {
+                using (MySqlConnection connection = new MySqlConnection(settings.ConnectionString))
+                {
+                    connection.Open();
+                    return (string)new MySqlCommand("SELECT VERSION()", connection).ExecuteScalar();
+                }
+            }
+            catch (Exception e)
+            {
+                Log.WriteException(e, "Cannot connect to MySql");
+                return null;
+            }
         }
     }
 
