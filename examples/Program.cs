@@ -15,7 +15,8 @@ namespace Examples
                 case "ReflectionUtil": ReflectionUtilExample.Run(); break;
                 case "RichForm": RichFormExample.Run(); break;
                 case "AspHost": AspHostExample.Run(args); break;
-                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm|AspHost PORT FOLDER"); break;
+                case "Label": LabelExample.Run(); break;
+                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm|AspHost PORT FOLDER|Label"); break;
             }
         }
     }
