@@ -16,7 +16,8 @@ namespace Examples
                 case "RichForm": RichFormExample.Run(); break;
                 case "AspHost": AspHostExample.Run(args); break;
                 case "Label": LabelExample.Run(); break;
-                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm|AspHost PORT FOLDER|Label"); break;
+                case "Registration": RegistrationExample.Run(); break;
+                default: Console.WriteLine("usage: Examples.exe ReflectionUtil|RichForm|AspHost PORT FOLDER|Label|Registration"); break;
             }
         }
     }

@@ -10,6 +10,14 @@ using Valravia.Platform.Processes.Mobile.Web.Resources;
 namespace Valravia.Platform.Processes.Mobile.Web
 {
     /// <summary>
+    /// The authentication service that clients reach, for users of type User.
+    /// </summary>
+    [EnableClientAccess]
+    public class AuthenticationService : AuthenticationBase<User>
+    {
+    }
+
+    /// <summary>
     /// Represents the profile of a user.
     /// </summary>
     public class User : UserBase
