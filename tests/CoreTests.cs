@@ -65,8 +65,7 @@ namespace Tests
             foreach (string name in new[] { "Ralnero.CustomAction.exe", "Ralnero.Core.dll" })
                 File.Copy(Path.Combine(Paths.Output, name), Path.Combine(dir, name));
             File.WriteAllText(Path.Combine(dir, "setup.cmd"), "pwd > ran.txt\n");
-            string log = Paths.LogFile("_i");
-            long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            long before = Paths.LogLength("_i");
 
             ProcessStartInfo start = new ProcessStartInfo("mono", Path.Combine(dir, "Ralnero.CustomAction.exe"));
             start.UseShellExecute = false;
@@ -80,11 +79,7 @@ namespace Tests
             string ran = Path.Combine(dir, "ran.txt");
             for (int i = 0; i < 50 && !File.Exists(ran); i++) Thread.Sleep(100);
             Assert.Equal(dir, File.ReadAllText(ran).Trim());
-            using (FileStream stream = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            {
-                stream.Seek(before, SeekOrigin.Begin);
-                Assert.Contains("setup.cmd was launched", new StreamReader(stream).ReadToEnd());
-            }
+            Assert.Contains("setup.cmd was launched", Paths.LogSince("_i", before));
         }
     }
 
@@ -97,6 +92,20 @@ namespace Tests
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                 "quarolix", "ralnero", "logs", DateTime.Today.ToString("yyyy-MM-dd") + hash + ".log");
+        }
+
+        public static long LogLength(string hash)
+        {
+            return File.Exists(LogFile(hash)) ? new FileInfo(LogFile(hash)).Length : 0;
+        }
+
+        public static string LogSince(string hash, long offset)
+        {
+            using (FileStream stream = new FileStream(LogFile(hash), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                stream.Seek(offset, SeekOrigin.Begin);
+                return new StreamReader(stream).ReadToEnd();
+            }
         }
 
         public static string TempDir()

@@ -8,7 +8,6 @@ using System.Net.Sockets;
 using System.ServiceProcess;
 using System.Threading;
 using Ralnero.Agent;
-using Ralnero.Web.Host.NT;
 using Xunit;
 
 namespace Tests
@@ -22,38 +21,36 @@ namespace Tests
         {
             string dir = Site.Copy();
             File.WriteAllText(Path.Combine(dir, "page.aspx"), Page);
-            string lockFile = Path.Combine(dir, "agent.lock");
-            Process.Start("mono-service", string.Format("-l:{0} -d:{1} {1}/Ralnero.Agent.exe", lockFile, dir)).WaitForExit();
-            try
+            long before = Paths.LogLength(""), hostBefore = Paths.LogLength("_0");
+            using (new Agent(dir))
             {
                 Assert.Equal("{GET a }", Site.Get(55501, "/page.aspx?q=a"));
                 Assert.Equal("{POST c x=1&y=2}", Site.Post(55501, "/page.aspx?q=c", "application/x-www-form-urlencoded", "x=1&y=2"));
             }
-            finally
-            {
-                Process.Start("kill", File.ReadAllText(lockFile).Trim()).WaitForExit();
-            }
-            Site.WaitUntilFree(55501);
-            string log = File.ReadAllText(Paths.LogFile(""));
-            Assert.Contains("Ralnero.Agent.Service stopped successfully", log);
+            Assert.Matches("Ralnero.Agent.Service started successfully[^$]*Ralnero.Agent.Service stopped successfully", Paths.LogSince("", before));
+            Assert.Contains("Http server started, port=55501, dir=" + dir, Paths.LogSince("_0", hostBefore));
         }
 
-        // The agent above runs the Linux host (Xsp), which ends its process when it stops; the NT
-        // host runs here.
+        // The NT host runs in the example's process, which stops it on Enter.
         [Fact]
         public void AspHostServesAPageAndAPostWithABody()
         {
             string dir = Site.Copy();
             File.WriteAllText(Path.Combine(dir, "page.aspx"), Page);
-            Asp host = AspHost.Create(55502, "/", dir);
-            host.Start();
-            try
+            ProcessStartInfo start = new ProcessStartInfo("mono", Path.Combine(Paths.Repo, "examples", "bin", "Debug", "Examples.exe") + " AspHost 55502 " + dir);
+            start.UseShellExecute = false;
+            start.RedirectStandardInput = true;
+            using (Process process = Process.Start(start))
             {
-                Assert.Equal("{GET b }", Site.Get(55502, "/page.aspx?q=b"));
-                Assert.Equal("{POST c x=1&y=2}", Site.Post(55502, "/page.aspx?q=c", "application/x-www-form-urlencoded", "x=1&y=2"));
+                try
+                {
+                    Assert.Equal("{GET b }", Site.Get(55502, "/page.aspx?q=b"));
+                    Assert.Equal("{POST c x=1&y=2}", Site.Post(55502, "/page.aspx?q=c", "application/x-www-form-urlencoded", "x=1&y=2"));
+                    process.StandardInput.WriteLine();
+                    Site.WaitUntilFree(55502);
+                }
+                finally { Site.End(process); }
             }
-            finally { host.Stop(); }
-            Site.WaitUntilFree(55502);
         }
 
         [Fact]
@@ -139,6 +136,37 @@ namespace Tests
                 Thread.Sleep(100);
             }
             Assert.Fail("port " + port + " is still taken");
+        }
+
+        // Mono can hang at exit after unloading an ASP.NET domain; such a process is killed.
+        public static void End(Process process)
+        {
+            if (!process.WaitForExit(10000)) process.Kill();
+        }
+    }
+
+    /// <summary>
+    /// The agent started in dir as README says; Dispose stops it the same way, then waits for port
+    /// 55501 to be free and the process to end.
+    /// </summary>
+    class Agent : IDisposable
+    {
+        string pid;
+
+        public Agent(string dir)
+        {
+            string lockFile = Path.Combine(dir, "agent.lock");
+            Process.Start("mono-service", string.Format("-l:{0} -d:{1} {1}/Ralnero.Agent.exe", lockFile, dir)).WaitForExit();
+            for (int i = 0; i < 100 && !File.Exists(lockFile); i++) Thread.Sleep(100);
+            pid = File.ReadAllText(lockFile).Trim();
+        }
+
+        public void Dispose()
+        {
+            Process.Start("kill", pid).WaitForExit();
+            Site.WaitUntilFree(55501);
+            for (int i = 0; i < 100 && Directory.Exists("/proc/" + pid); i++) Thread.Sleep(100);
+            if (Directory.Exists("/proc/" + pid)) Process.Start("kill", "-9 " + pid).WaitForExit();
         }
     }
 }

@@ -3,53 +3,48 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using Ralnero.Web.Host.NT;
 using Xunit;
 
 namespace Tests
 {
     public class WebServicesTests
     {
-        static string Soap(int port, string service, string method)
+        static string Soap(string service, string method)
         {
             string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
                 + "<" + method + " xmlns=\"http://services.example/\" /></soap:Body></soap:Envelope>";
-            return Site.Post(port, service, "text/xml; charset=utf-8", envelope, "\"http://services.example/" + method + "\"");
+            return Site.Post(55501, service, "text/xml; charset=utf-8", envelope, "\"http://services.example/" + method + "\"");
         }
 
-        // Serves a copy of the agent's site, its Web.config changed by edit, with the NT host.
-        static Asp Serve(int port, Func<string, string> edit, string page = null)
+        // Starts the agent on a copy of its site, its Web.config changed by edit.
+        static Agent Serve(Func<string, string> edit, string page = null)
         {
             string dir = Site.Copy();
             string config = Path.Combine(dir, "Web.config");
             File.WriteAllText(config, edit(File.ReadAllText(config)));
             if (page != null) File.WriteAllText(Path.Combine(dir, "page.aspx"), page);
-            Asp host = AspHost.Create(port, "/", dir);
-            host.Start();
-            return host;
+            return new Agent(dir);
         }
 
         [Fact]
         public void ServicesAndPageAnswerFromTheSite()
         {
-            Asp host = Serve(55503, config => config, "<%@ Page Language=\"C#\" %><%= new Ralnero.Web.Services.MySql().GetVersion() %>");
-            try
+            using (Serve(config => config, "<%@ Page Language=\"C#\" %><%= new Ralnero.Web.Services.MySql().GetVersion() %>"))
             {
-                Assert.Contains("<HelloWorldResult>Hello World</HelloWorldResult>", Soap(55503, "/IGRP.asmx", "HelloWorld"));
-                Assert.Contains("<GetMySqlStateResult>Running</GetMySqlStateResult>", Soap(55503, "/MySql.asmx", "GetMySqlState"));
+                Assert.Contains("<HelloWorldResult>Hello World</HelloWorldResult>", Soap("/IGRP.asmx", "HelloWorld"));
+                Assert.Contains("<GetMySqlStateResult>Running</GetMySqlStateResult>", Soap("/MySql.asmx", "GetMySqlState"));
                 Assert.Matches(@"<Age>20</Age>\s*<Name>张三</Name>[\s\S]*<Age>19</Age>\s*<Name>李四</Name>[\s\S]*<Age>1</Age>\s*<Name>王五</Name>",
-                    Site.Get(55503, "/MySql.asmx/GetPeople"));
-                Assert.Matches("<form [^>]*id=\"form1\"", Site.Get(55503, "/DefaultPage.aspx"));
+                    Site.Get(55501, "/MySql.asmx/GetPeople"));
+                Assert.Matches("<form [^>]*id=\"form1\"", Site.Get(55501, "/DefaultPage.aspx"));
 
                 ProcessStartInfo start = new ProcessStartInfo("mysql", "-N -B -e \"select version()\"");
                 start.UseShellExecute = false;
                 start.RedirectStandardOutput = true;
                 string server = Process.Start(start).StandardOutput.ReadToEnd().Trim();
-                string version = Site.Get(55503, "/page.aspx");
+                string version = Site.Get(55501, "/page.aspx");
                 Assert.Matches(@"^\d+\.\d+\.\d+$", version);
                 Assert.StartsWith(version + "-", server);
             }
-            finally { host.Stop(); }
         }
 
         [Theory]
@@ -63,18 +58,13 @@ namespace Tests
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             if (state != "Hang") listener.Stop();
-            Asp host = Serve(55504, config => state == "NotInstalled" ? config.Replace("name=\"MySql\"", "name=\"Other\"")
-                : config.Replace("Port=3306", "Port=" + port).Replace("Connection Timeout=5", "Connection Timeout=2"));
-            try
+            using (Serve(config => state == "NotInstalled" ? config.Replace("name=\"MySql\"", "name=\"Other\"")
+                : config.Replace("Port=3306", "Port=" + port).Replace("Connection Timeout=5", "Connection Timeout=2")))
             {
-                Assert.Contains("<GetMySqlStateResult>" + state + "</GetMySqlStateResult>", Soap(55504, "/MySql.asmx", "GetMySqlState"));
-                Assert.Contains("xsi:nil=\"true\"", Site.Get(55504, "/MySql.asmx/GetVersion"));
+                Assert.Contains("<GetMySqlStateResult>" + state + "</GetMySqlStateResult>", Soap("/MySql.asmx", "GetMySqlState"));
+                Assert.Contains("xsi:nil=\"true\"", Site.Get(55501, "/MySql.asmx/GetVersion"));
             }
-            finally
-            {
-                host.Stop();
-                listener.Stop();
-            }
+            listener.Stop();
         }
     }
 }

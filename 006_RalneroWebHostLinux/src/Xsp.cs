@@ -68,6 +68,9 @@ namespace Ralnero.Web.Host.Linux {
         /// </summary>
         public void Stop() {
             if (server != null) {
+                // A single-application server ends the whole process once its socket closes; this
+                // host's caller goes on after Stop.
+                server.SingleApplication = false;
                 server.Stop();
                 Log.WriteInfo("Http server stopped");
             }

@@ -101,7 +101,15 @@ namespace Ralnero.Web.Host.NT
         {
             while (listener.IsListening)
             {
-                ProcessRequest();
+                // The abort in Stop may not reach a worker waiting in GetContext; closing the
+                // listener then ends that wait with this exception.
+                try
+                {
+                    ProcessRequest();
+                }
+                catch (HttpListenerException)
+                {
+                }
             }
         }
     }
