@@ -23,7 +23,7 @@ namespace UmcProvider
     }
 
     /// <summary>
-    /// Marks a control interface whose properties are kept out of the conversion.
+    /// Marks a control interface, as IDateTimePicker carries it; nothing reads it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Class)]
     public class ExcludePropertyAttribute : Attribute
