@@ -44,7 +44,7 @@ namespace Ralnero.Web.Services
             {
                 return MySqlRunningState.Stopped;
             }
-            return GetServerVersion() != null ? MySqlRunningState.Running : MySqlRunningState.Hang;
+            return GetServerVersion(settings) != null ? MySqlRunningState.Running : MySqlRunningState.Hang;
         }
 
         [WebMethod]
@@ -73,18 +73,17 @@ namespace Ralnero.Web.Services
         {
             // The leading numbers of the server's version string, such as 10.11.6 for
             // "10.11.6-MariaDB-0+deb12u1"; null where the server cannot be reached.
-            string version = GetServerVersion();
+            string version = GetServerVersion(WebConfigurationManager.ConnectionStrings["MySql"]);
             Match match = Regex.Match(version ?? "", @"^\d+(\.\d+)+");
             return match.Success ? new Version(match.Value) : null;
         }
 
         /// <summary>
-        /// Asks the server that Web.config names for its version string (MariaDB's handshake puts
+        /// Asks the server that settings name for its version string (MariaDB's handshake puts
         /// "5.5.5-" before it), or returns null where none is named or the connection does not open.
         /// </summary>
-        static string GetServerVersion()
+        static string GetServerVersion(ConnectionStringSettings settings)
         {
-            ConnectionStringSettings settings = WebConfigurationManager.ConnectionStrings["MySql"];
             if (settings == null)
             {
                 return null;
