@@ -31,9 +31,9 @@ namespace Tests
             Assert.Contains("Http server started, port=55501, dir=" + dir, Paths.LogSince("_0", hostBefore));
         }
 
-        // The NT host runs in the example's process, which stops it on Enter.
+        // The NT host runs in the example's process, which stops it or starts it again on Enter.
         [Fact]
-        public void AspHostServesAPageAndAPostWithABody()
+        public void AspHostServesAPageAndAPostWithABodyAndAgainAfterARestart()
         {
             string dir = Site.Copy();
             File.WriteAllText(Path.Combine(dir, "page.aspx"), Page);
@@ -47,6 +47,10 @@ namespace Tests
                     Assert.Equal("{GET b }", Site.Get(55502, "/page.aspx?q=b"));
                     Assert.Equal("{POST c x=1&y=2}", Site.Post(55502, "/page.aspx?q=c", "application/x-www-form-urlencoded", "x=1&y=2"));
                     process.StandardInput.WriteLine();
+                    Site.WaitUntilFree(55502);
+                    process.StandardInput.WriteLine();
+                    Assert.Equal("{GET d }", Site.Get(55502, "/page.aspx?q=d"));
+                    process.StandardInput.Close();
                     Site.WaitUntilFree(55502);
                 }
                 finally { Site.End(process); }

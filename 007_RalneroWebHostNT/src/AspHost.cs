@@ -69,6 +69,8 @@ namespace Ralnero.Web.Host.NT
                 worker.Abort();
 
             listener.Stop();
+            // An ended thread cannot be started again, so the next Start gets a new one.
+            worker = new Thread(ProcessRequestWorker);
 
             Log.WriteInfo("Http server stopped");
         }
