@@ -33,7 +33,7 @@ namespace Ralnero.Agent
         private void InitializeComponent()
         {
             components = new Container();
-            this.ServiceName = "Service1";
+            this.ServiceName = "ralnero";
         }
 
         protected override void OnStart(string[] args)
