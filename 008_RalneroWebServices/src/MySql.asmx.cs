@@ -52,17 +52,11 @@ namespace Ralnero.Web.Services
         {
             Log.WriteInfo("WebMethod GetPeople was invoked!");
 
-            People people1;
-            People people2;
-            People people3;
-
-            // The people1 to people3 locals only capture the same objects the array holds; the
-            // array alone is returned.
-            People[] peoples = new People[3]
+            People[] peoples = new People[]
             {
-                people1 = new People { Age = 20, Name = "张三" },
-                people2 = new People { Age = 19, Name = "李四" },
-                people3 = new People { Age = 1, Name = "王五" },
+                new People { Age = 20, Name = "张三" },
+                new People { Age = 19, Name = "李四" },
+                new People { Age = 1, Name = "王五" },
             };
 
             return peoples;
