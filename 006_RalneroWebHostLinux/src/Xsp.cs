@@ -22,7 +22,7 @@ namespace Ralnero.Web.Host.Linux {
         public Xsp() {
 			// Runs in the new domain when CreateInstanceAndUnwrap builds this object, so logging
 			// is set up there before Initialize.
-			Ralnero.Core.App.InitializeAppDomainAndLogger("_" + 0);
+			App.InitializeAppDomainAndLogger("_0");
         }
         #endregion
 
