@@ -39,14 +39,11 @@ namespace Ralnero.Core
         /// </summary>
         private bool EnsureWriter()
         {
-            bool result = true;
             if (writer == null)
             {
-                result = false;
                 writer = Console.Out;
-                result = true;
             }
-            return result;
+            return true;
         }
     }
 }

@@ -24,6 +24,6 @@ namespace Ralnero.Core
 
         protected virtual void Close() { }
 
-        public abstract void WriteLine(string level, string format);
+        public abstract void WriteLine(string level, string text);
     }
 }

@@ -49,8 +49,6 @@ namespace Ralnero.Core
                 result = false;
                 if (fileName == null) { return result; }
                 string sFullPath = Path.GetFullPath(fileName);
-                string path = Path.GetDirectoryName(sFullPath);
-                string file = Path.GetFileName(sFullPath);
 
                 // At most two attempts: an IOException, such as a file held by another process,
                 // waits 500 ms and retries; any other failure stops at once.
