@@ -83,7 +83,7 @@ namespace Tests
     /// </summary>
     static class Site
     {
-        public static readonly string Agent = Path.Combine(Paths.Repo, "004_RalneroAgent", "bin", "Debug");
+        public static readonly string Agent = Path.Combine(Paths.Repo, "Ralnero.Agent", "bin", "Debug");
 
         public static string Copy()
         {
